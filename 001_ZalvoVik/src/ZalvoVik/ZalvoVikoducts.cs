@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Web;
+using SolvoTro.InventoryCostingPerSiteVC;
 
 namespace ZalvoVik
 {
@@ -1446,7 +1447,7 @@ namespace ZalvoVik
                     System.Xml.XmlNode accountNode = originalRequest.SelectSingleNode("//Account//Requests");
                     string replacePoint = accountNode.InnerXml;
                     string replaceValue = replacePoint + xmlResult.InnerXml;
-                    originalRequest.InnerXml = originalRequest.InnerXml.Replace(replacePoint, replaceValue);
+                    accountNode.InnerXml = replaceValue;
                 }
 
                 System.Xml.XmlDocument rDoc = new System.Xml.XmlDocument();

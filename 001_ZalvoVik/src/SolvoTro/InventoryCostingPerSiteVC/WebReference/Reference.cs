@@ -6,6 +6,28 @@ namespace SolvoTro.InventoryCostingPerSiteVC.WebReference {
     
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.3056.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="ServiceSoap", Namespace="http://tempuri.org/")]
+    public partial class Service : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        /// <remarks/>
+        public Service() {
+            this.Url = global::SolvoTro.InventoryCostingPerSiteVC.Properties.Settings.Default.SolvoTro_InventoryCostingPerSiteVC_WebReference_Service;
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/Function", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public int Function(string request, out string response) {
+            object[] results = this.Invoke("Function", new object[] {
+                        request});
+            response = ((string)(results[1]));
+            return ((int)(results[0]));
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.3056.0")]
     public delegate void TestFunctionCompletedEventHandler(object sender, TestFunctionCompletedEventArgs e);
     
     /// <remarks/>
