@@ -16,12 +16,17 @@ namespace Tests
 
         public LicenseServiceFixture()
         {
+            Url = FreeLoopbackUrl() + "LicenseService.asmx";
+            listener = LicenseService.Program.Start(Url);
+        }
+
+        internal static string FreeLoopbackUrl()
+        {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Url = "http://127.0.0.1:" + port + "/LicenseService.asmx";
-            listener = LicenseService.Program.Start(Url);
+            return "http://127.0.0.1:" + port + "/";
         }
 
         public string Url { get; private set; }
