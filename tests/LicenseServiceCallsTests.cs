@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using Xunit;
 using ZalvoVik;
 
@@ -127,11 +128,16 @@ namespace Tests
         {
             int errorCode;
             Assert.True(products.RequestInitialize(1234, "SITE", ZalvoVikoductsTests.RequestXml(7, "Usage")));
+            Assert.True(products.RequestInitialize(1234, "SITE", Regex.Replace(ZalvoVikoductsTests.RequestXml(9, "Blank"), "<RequestCode>.*</RequestCode>", "<RequestCode></RequestCode>")));
             Assert.Equal("<<Error>> There are no requests to process.", products.CommitAccount(url, 5000, "", out errorCode));
             Assert.Equal(1, errorCode);
 
             products.SetRequestColumnString("Company", "Fabrikam");
             products.SetRequestColumnInt("Users", 12);
+            Assert.Equal("", products.CommitRequest(""));
+            Assert.True(products.SetRequestFocus(2));
+            products.SetRequestColumnString("Company", "Contoso");
+            products.SetRequestColumnInt("Users", 3);
             Assert.Equal("", products.CommitRequest(""));
             string output = Path.GetTempFileName();
             Assert.Equal("", products.CommitAccount(url, 5000, output, out errorCode));
@@ -141,6 +147,8 @@ namespace Tests
             Assert.StartsWith("<Account guid=\"00000000-0000-0000-0000-000000000000\" field=\"mek_account\"><Requests><Request><FileName active=\"true\" id=\"7\">", written);
             Assert.Contains("<Column name=\"Company\" type=\"string\" required=\"true\">Fabrikam</Column>", written);
             Assert.Contains("<RequestCode></RequestCode>", written);
+            Assert.Contains("<FileName active=\"true\" id=\"9\">", written);
+            Assert.Contains(">Contoso</Column>", written);
             Assert.EndsWith("<<CODE:Usage>>" + Environment.NewLine + "select count(*) from SY01400", written);
         }
 

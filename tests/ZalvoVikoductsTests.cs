@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Text;
+using System.Threading;
 using Xunit;
 using ZalvoVik;
 
@@ -114,6 +116,28 @@ namespace Tests
         }
 
         [Fact]
+        public void TemplateValuesAreReadInTheAppCultureWhateverTheThreadCulture()
+        {
+            CultureInfo threadCulture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                ZalvoVikoducts products = new ZalvoVikoducts();
+                Assert.True(products.RequestInitialize(1, "SITE", RequestXml(7, "Usage").Replace("type=\"float\">0<", "type=\"float\">1.5<").Replace("2020-01-01", "03/04/2021")));
+                Assert.True(products.SetRequestColumnString("Company", "Fabrikam"));
+                Assert.True(products.SetRequestColumnInt("Users", 12));
+                string output = Path.GetTempFileName();
+                Assert.Equal("", products.CommitRequest(output));
+                Assert.Contains("type=\"float\">1.5</Column><Column name=\"Since\" type=\"datetime\">2021-03-04T00:00:00</Column>", File.ReadAllText(output));
+                File.Delete(output);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = threadCulture;
+            }
+        }
+
+        [Fact]
         public void RequestInitializeRefusesABadIdAndReplacesARequestOfTheSameId()
         {
             ZalvoVikoducts products = new ZalvoVikoducts();
@@ -127,14 +151,14 @@ namespace Tests
         }
 
         [Fact]
-        public void AnAccountWithoutProductsGivesIndexErrors()
+        public void AnAccountWithoutProductsGivesErrors()
         {
             ZalvoVikoducts products = new ZalvoVikoducts();
             int index, id;
             string code, name, key, expiration;
             Assert.Equal(0, products.GetProductCount());
             Assert.Equal("<Error> Index outside of Products bounds.", products.GetProductByIndex(0, out index, out code, out id, out name, out key, out expiration));
-            Assert.Equal("<Error> Index outside of Products bounds.", products.GetProductByIndex(1, out index, out code, out id, out name, out key, out expiration));
+            Assert.Equal("<Error> Products not initialized.", products.GetProductByIndex(1, out index, out code, out id, out name, out key, out expiration));
         }
     }
 }

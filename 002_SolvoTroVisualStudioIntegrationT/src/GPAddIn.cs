@@ -132,8 +132,9 @@ namespace SolvoTro.VisualStudioIntegrationToolkit
 			string url = e.inParam1;
 
 			// Download the web page.
-			WebClient downloadClient = new WebClient();
-			string fullOutput = downloadClient.DownloadString(url);
+			string fullOutput;
+			using (WebClient downloadClient = new WebClient())
+				fullOutput = downloadClient.DownloadString(url);
 
 			// The fullOutput will have the entire web page, including the 
 			// HTML and HEAD tags. We don't want that, so strip that information
@@ -186,7 +187,7 @@ namespace SolvoTro.VisualStudioIntegrationToolkit
 		}
 		catch (Exception ex)
 		{
-			int exHResult = Marshal.GetExceptionCode();
+			int exHResult = ex.HResult;
 			e.outParam2 = ex.Message;
 			e.result = exHResult;
 		}

@@ -723,7 +723,7 @@ namespace ZalvoVik
             if (index < 1) return "<Error> Index outside of Products bounds.";
             index--;
 
-            if (cProducts != null || cProducts.Count != 0)
+            if (cProducts != null && cProducts.Count != 0)
             {
                 if (!(index < cProducts.Count))
                 {
@@ -1272,8 +1272,8 @@ namespace ZalvoVik
                                     return x.name == fieldName;
                                 });
 
-                        if (column != null)
-                            node.InnerText = column.value;
+                        if (column == null) continue;
+                        node.InnerText = column.value;
 
                         switch (type)
                         {
@@ -1345,7 +1345,7 @@ namespace ZalvoVik
 
                     reqResult += copyDoc.InnerXml.Replace(results, result);
                     origNode = copyDoc.SelectSingleNode("//Request//RequestCode");
-                    if (origNode != null) reqResult = reqResult.Replace(origNode.InnerXml, string.Empty);
+                    if (origNode != null && !string.IsNullOrEmpty(origNode.InnerXml)) reqResult = reqResult.Replace(origNode.InnerXml, string.Empty);
                     if (!string.IsNullOrEmpty(r.code))
                     {
                         resultString = resultString + System.Environment.NewLine + System.Environment.NewLine;

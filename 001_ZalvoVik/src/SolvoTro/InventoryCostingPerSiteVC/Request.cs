@@ -177,6 +177,7 @@ namespace SolvoTro.InventoryCostingPerSiteVC
                     {
                         eCode = (int)errorCode.requestdata_missingdata;
                         this.error = "RequestData not found.";
+                        return;
                     }
                     RequestData rd = new RequestData();
                     foreach (XmlNode y in data)
@@ -266,7 +267,7 @@ namespace SolvoTro.InventoryCostingPerSiteVC
 
                                 case "float":
                                     float f = 0;
-                                    if (!float.TryParse(y.InnerText, out f))
+                                    if (!float.TryParse(y.InnerText, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, ZalvoVik.ZalvoVikoducts.appCulture, out f))
                                     {
                                         eCode = (int)errorCode.requestdata_parametererror;
                                         this.error = "Cannot convert to float for " + y.Attributes["name"].Value + ": " + y.InnerText;
@@ -285,7 +286,7 @@ namespace SolvoTro.InventoryCostingPerSiteVC
 
                                 case "datetime":
                                     DateTime dateValue = new DateTime(1900, 1, 1, 0, 0, 0);
-                                    if (!DateTime.TryParse(y.InnerText, out dateValue))
+                                    if (!DateTime.TryParse(y.InnerText, ZalvoVik.ZalvoVikoducts.appCulture, System.Globalization.DateTimeStyles.None, out dateValue))
                                     {
                                         eCode = (int)errorCode.requestdata_parametererror;
                                         this.error = "Cannot convert to datetime for " + y.Attributes["name"].Value + ": " + y.InnerText;
