@@ -17,7 +17,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Net;
-using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 
 using Microsoft.Dexterity.Bridge;
@@ -149,16 +148,14 @@ namespace SolvoTro.VisualStudioIntegrationToolkit
 			}
 
 			// Create a version of only the body with the body tag in it.
-			string bodyWithTagsOutput = bodyOnlyOutput;
-			bodyWithTagsOutput = "<body>" + bodyWithTagsOutput + "</body>";
+			string bodyWithTagsOutput = "<body>" + bodyOnlyOutput + "</body>";
 
 			// Create a version that strips all of the HTML tags, leaving only
 			// good old plain text. (This can cause problems with HTML tags
 			// that are missing their closing tag, but hey. It's just an example.)
-			string bodyWithoutTagsOutput = bodyOnlyOutput;
-			bodyWithoutTagsOutput = System.Text.RegularExpressions.Regex.Replace(bodyWithoutTagsOutput, "<.*?>", "");
+			string bodyWithoutTagsOutput = Regex.Replace(bodyOnlyOutput, "<.*?>", "");
 			// Clean up the blank lines as well.
-			bodyWithoutTagsOutput = System.Text.RegularExpressions.Regex.Replace(bodyWithoutTagsOutput, @"^\s+$[\r\n]*", "", System.Text.RegularExpressions.RegexOptions.Multiline);
+			bodyWithoutTagsOutput = Regex.Replace(bodyWithoutTagsOutput, @"^\s+$[\r\n]*", "", RegexOptions.Multiline);
 			bodyWithoutTagsOutput = bodyWithoutTagsOutput.Replace("&nbsp;", "");
 
 			switch (e.inParam3)
@@ -187,9 +184,8 @@ namespace SolvoTro.VisualStudioIntegrationToolkit
 		}
 		catch (Exception ex)
 		{
-			int exHResult = ex.HResult;
 			e.outParam2 = ex.Message;
-			e.result = exHResult;
+			e.result = ex.HResult;
 		}
 	}
 
