@@ -21,8 +21,8 @@ namespace ZalvoVik
             new System.Diagnostics.TraceSwitch("Zalvario", "MPRK");
 
 
-        private System.Collections.Generic.List<Request> cRequests = new System.Collections.Generic.List<Request>();
-        private System.Collections.Generic.List<Product> cProducts = new System.Collections.Generic.List<Product>();
+        private List<Request> cRequests = new List<Request>();
+        private List<Product> cProducts = new List<Product>();
         private System.Guid accountGuid = System.Guid.Empty;
         private string accountField = string.Empty;
         private System.Xml.XmlDocument originalRequest = new System.Xml.XmlDocument();
@@ -570,10 +570,10 @@ namespace ZalvoVik
                 System.Xml.XmlDocument rDoc = new System.Xml.XmlDocument();
                 rDoc.LoadXml(node.OuterXml);
 
-                int q_error = 0;
-                Request request = new Request(rDoc, out q_error);
+                int requestError = 0;
+                Request request = new Request(rDoc, out requestError);
 
-                switch (q_error)
+                switch (requestError)
                 {
                     case (int)ErrorManager.OK:
                         foundActiveRequests = true;
@@ -588,7 +588,7 @@ namespace ZalvoVik
 
                 if (!foundActiveRequests)
                 {
-                    errorCode = q_error;
+                    errorCode = requestError;
                     return false;
                 }
 
@@ -1401,19 +1401,19 @@ namespace ZalvoVik
                     string id = headerNode.Attributes["id"].Value;
                     if (!Int32.TryParse(id, out requestID)) return false;
                     if (headerNode.Attributes["mek_msan"] != null) headerNode.Attributes["mek_msan"].Value = msan.ToString(appCulture);
-                    if (headerNode.Attributes["mek_siteid"] != null) headerNode.Attributes["mek_siteid"].Value = siteID.ToString();
+                    if (headerNode.Attributes["mek_siteid"] != null) headerNode.Attributes["mek_siteid"].Value = siteID;
                 }
 
-                System.Xml.XmlNode fileNNode = xmlResult.SelectSingleNode("//Request//FileName");
-                if (fileNNode == null)
+                System.Xml.XmlNode fileNameNode = xmlResult.SelectSingleNode("//Request//FileName");
+                if (fileNameNode == null)
                 {
-                    string fileN = "<FileName active=\"true\" id=\"" + requestID.ToString() + "\"></FileName>";
+                    string fileNameElement = "<FileName active=\"true\" id=\"" + requestID.ToString() + "\"></FileName>";
                     string resultString = xmlResult.InnerXml.Replace("<Request>", string.Empty).Replace("</Request>", string.Empty);
-                    xmlResult.InnerXml = "<Request>" + fileN + resultString + "</Request>";
+                    xmlResult.InnerXml = "<Request>" + fileNameElement + resultString + "</Request>";
                 }
                 else
                 {
-                    string id = fileNNode.Attributes["id"].Value;
+                    string id = fileNameNode.Attributes["id"].Value;
                     int index = 0;
                     if (!string.IsNullOrEmpty(id) && Int32.TryParse(id, out index))
                         if (index != requestID) return false;
@@ -1436,18 +1436,16 @@ namespace ZalvoVik
                     {
                         string nodeString = requestNode.ParentNode.OuterXml;
                         originalRequest.InnerXml = originalRequest.InnerXml.Replace(nodeString, string.Empty);
-                        Request i = cRequests.Find(delegate(Request x)
+                        Request replaced = cRequests.Find(delegate(Request x)
                         {
                             return x.ID == requestID;
                         });
 
-                        cRequests.Remove(i);
+                        cRequests.Remove(replaced);
                     }
 
                     System.Xml.XmlNode accountNode = originalRequest.SelectSingleNode("//Account//Requests");
-                    string replacePoint = accountNode.InnerXml;
-                    string replaceValue = replacePoint + xmlResult.InnerXml;
-                    accountNode.InnerXml = replaceValue;
+                    accountNode.InnerXml += xmlResult.InnerXml;
                 }
 
                 System.Xml.XmlDocument rDoc = new System.Xml.XmlDocument();
