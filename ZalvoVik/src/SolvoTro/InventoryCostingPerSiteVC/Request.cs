@@ -170,9 +170,9 @@ namespace SolvoTro.InventoryCostingPerSiteVC
             XmlNodeList requestData = xDoc.SelectNodes("//Request//RequestDatas//RequestData");
             try
             {
-                foreach (XmlNode x in requestData)
+                foreach (XmlNode dataNode in requestData)
                 {
-                    XmlNodeList data = x.ChildNodes;
+                    XmlNodeList data = dataNode.ChildNodes;
                     if (data.Count <= 0)
                     {
                         eCode = (int)errorCode.requestdata_missingdata;
@@ -180,132 +180,126 @@ namespace SolvoTro.InventoryCostingPerSiteVC
                         return;
                     }
                     RequestData rd = new RequestData();
-                    foreach (XmlNode y in data)
+                    foreach (XmlNode columnNode in data)
                     {
                         Boolean pk = false;
                         Boolean required = false;
-                        XmlNode z = y.Attributes.GetNamedItem("primarykey");
-                        if (z != null)
-                            Boolean.TryParse(z.Value, out pk);
+                        XmlNode attribute = columnNode.Attributes.GetNamedItem("primarykey");
+                        if (attribute != null)
+                            Boolean.TryParse(attribute.Value, out pk);
 
-                        z = y.Attributes.GetNamedItem("required");
-                        if (z != null)
-                            Boolean.TryParse(z.Value, out required);
+                        attribute = columnNode.Attributes.GetNamedItem("required");
+                        if (attribute != null)
+                            Boolean.TryParse(attribute.Value, out required);
 
-                        if (y.Attributes["type"] != null)
+                        if (columnNode.Attributes["type"] != null)
                         {
-                            switch (y.Attributes["type"].Value.ToLower(ZalvoVik.ZalvoVikoducts.appCulture))
+                            switch (columnNode.Attributes["type"].Value.ToLower(ZalvoVik.ZalvoVikoducts.appCulture))
                             {
                                 case "string":
-                                    RequestColumn s = new RequestColumn()
+                                    rd.column.Add(new RequestColumn()
                                     {
-                                        name = y.Attributes["name"].Value,
+                                        name = columnNode.Attributes["name"].Value,
                                         type = "string",
-                                        value = y.InnerText,
+                                        value = columnNode.InnerText,
                                         primaryKey = pk,
                                         required = required
-                                    };
-                                    rd.column.Add(s);
+                                    });
                                     break;
 
                                 case "integer":
                                     int i = 0;
-                                    if (!int.TryParse(y.InnerText, out i))
+                                    if (!int.TryParse(columnNode.InnerText, out i))
                                     {
                                         eCode = (int)errorCode.requestdata_parametererror;
-                                        this.error = "Cannot convert to integer for " + y.Attributes["name"].Value + ": " + y.InnerText;
+                                        this.error = "Cannot convert to integer for " + columnNode.Attributes["name"].Value + ": " + columnNode.InnerText;
                                         return;
                                     }
-                                    RequestColumn ri = new RequestColumn()
+                                    rd.column.Add(new RequestColumn()
                                     {
-                                        name = y.Attributes["name"].Value,
+                                        name = columnNode.Attributes["name"].Value,
                                         type = "integer",
                                         value = i.ToString(ZalvoVik.ZalvoVikoducts.appCulture),
                                         primaryKey = pk,
                                         required = required
-                                    };
-                                    rd.column.Add(ri);
+                                    });
                                     break;
 
                                 case "boolean":
                                     Boolean b = false;
-                                    if (!Boolean.TryParse(y.InnerText, out b))
+                                    if (!Boolean.TryParse(columnNode.InnerText, out b))
                                     {
                                         eCode = (int)errorCode.requestdata_parametererror;
-                                        this.error = "Cannot convert to boolean for " + y.Attributes["name"].Value + ": " + y.InnerText;
+                                        this.error = "Cannot convert to boolean for " + columnNode.Attributes["name"].Value + ": " + columnNode.InnerText;
                                         return;
                                     }
-                                    RequestColumn rb = new RequestColumn()
+                                    rd.column.Add(new RequestColumn()
                                     {
-                                        name = y.Attributes["name"].Value,
+                                        name = columnNode.Attributes["name"].Value,
                                         value = b.ToString(ZalvoVik.ZalvoVikoducts.appCulture),
                                         type = "boolean",
                                         primaryKey = pk,
                                         required = required
-                                    };
-                                    rd.column.Add(rb);
+                                    });
                                     break;
 
                                 case "short":
                                     Int16 sh = 0;
-                                    if (!Int16.TryParse(y.InnerText, out sh))
+                                    if (!Int16.TryParse(columnNode.InnerText, out sh))
                                     {
                                         eCode = (int)errorCode.requestdata_parametererror;
-                                        this.error = "Cannot convert to short for " + y.Attributes["name"].Value + ": " + y.InnerText;
+                                        this.error = "Cannot convert to short for " + columnNode.Attributes["name"].Value + ": " + columnNode.InnerText;
                                         return;
                                     }
-                                    RequestColumn ris = new RequestColumn()
+                                    rd.column.Add(new RequestColumn()
                                     {
-                                        name = y.Attributes["name"].Value,
+                                        name = columnNode.Attributes["name"].Value,
                                         value = sh.ToString(ZalvoVik.ZalvoVikoducts.appCulture),
                                         type = "short",
                                         primaryKey = pk,
                                         required = required
-                                    };
-                                    rd.column.Add(ris);
+                                    });
                                     break;
 
                                 case "float":
                                     float f = 0;
-                                    if (!float.TryParse(y.InnerText, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, ZalvoVik.ZalvoVikoducts.appCulture, out f))
+                                    if (!float.TryParse(columnNode.InnerText, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, ZalvoVik.ZalvoVikoducts.appCulture, out f))
                                     {
                                         eCode = (int)errorCode.requestdata_parametererror;
-                                        this.error = "Cannot convert to float for " + y.Attributes["name"].Value + ": " + y.InnerText;
+                                        this.error = "Cannot convert to float for " + columnNode.Attributes["name"].Value + ": " + columnNode.InnerText;
                                         return;
                                     }
-                                    RequestColumn rf = new RequestColumn()
+                                    rd.column.Add(new RequestColumn()
                                     {
-                                        name = y.Attributes["name"].Value,
+                                        name = columnNode.Attributes["name"].Value,
                                         value = f.ToString(ZalvoVik.ZalvoVikoducts.appCulture),
                                         type = "float",
                                         primaryKey = pk,
                                         required = required
-                                    };
-                                    rd.column.Add(rf);
+                                    });
                                     break;
 
                                 case "datetime":
                                     DateTime dateValue = new DateTime(1900, 1, 1, 0, 0, 0);
-                                    if (!DateTime.TryParse(y.InnerText, ZalvoVik.ZalvoVikoducts.appCulture, System.Globalization.DateTimeStyles.None, out dateValue))
+                                    if (!DateTime.TryParse(columnNode.InnerText, ZalvoVik.ZalvoVikoducts.appCulture, System.Globalization.DateTimeStyles.None, out dateValue))
                                     {
                                         eCode = (int)errorCode.requestdata_parametererror;
-                                        this.error = "Cannot convert to datetime for " + y.Attributes["name"].Value + ": " + y.InnerText;
+                                        this.error = "Cannot convert to datetime for " + columnNode.Attributes["name"].Value + ": " + columnNode.InnerText;
                                         return;
                                     }
-                                    RequestColumn dy = new RequestColumn()
+                                    rd.column.Add(new RequestColumn()
                                     {
-                                        name = y.Attributes["name"].Value,
+                                        name = columnNode.Attributes["name"].Value,
                                         value = dateValue.ToString("s",ZalvoVik.ZalvoVikoducts.appCulture),
                                         type = "datetime",
                                         primaryKey = pk,
                                         required = required
-                                    };
-                                    rd.column.Add(dy);
+                                    });
                                     break;
 
                                 default:
                                     eCode = (int)errorCode.requestdata_unknownparameter_type;
-                                    this.error = "Unknown Type: " + y.Attributes["type"].Value;
+                                    this.error = "Unknown Type: " + columnNode.Attributes["type"].Value;
                                     return;
                             }
                         }
